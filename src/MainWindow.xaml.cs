@@ -31,6 +31,16 @@ namespace supervisionUI
         }
 
         /// <summary>
+        /// Registers WndProc with the window's HwndSource.
+        /// </summary>
+        /// <param name="e">The event data.</param>
+        protected override void OnSourceInitialized(EventArgs e)
+        {
+            base.OnSourceInitialized(e);
+            HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
+        }
+
+        /// <summary>
         /// Loading of main window completed event handler.
         /// </summary>
         /// <param name="sender"></param>
