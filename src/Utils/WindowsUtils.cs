@@ -41,13 +41,13 @@ namespace supervisionUI.Utils
             Logger.Log("Utility::IsWindowsPowerSufficient() Battery Percent Remaining:" + ps.BatteryLifePercent.ToString(),
                 LogLevel.INFO, "IsWindowsPowerSufficient");
 
-            // No battery, an unknown status or charging always counts as sufficient, whatever the
-            // reported percentage.
+            // No battery, an unknown status or charging (alone or with a level flag such as Low)
+            // always counts as sufficient, whatever the reported percentage.
             switch (chargeStatus)
             {
                 case BatteryChargeStatus.NoSystemBattery: // usually in pc this can be happened
                 case BatteryChargeStatus.Unknown:
-                case BatteryChargeStatus.Charging:
+                case var status when status.HasFlag(BatteryChargeStatus.Charging):
                     return true;
             }
 
