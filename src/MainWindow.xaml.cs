@@ -53,7 +53,7 @@ namespace supervisionUI
             Logger.Log("Native Libraries loaded", LogLevel.INFO, "onMainWindowLoaded");
             textVersion.Text = $@"v{Assembly.GetExecutingAssembly().GetName().Version} ";
             Logger.Log("Version text:" + textVersion.Text + Environment.NewLine, LogLevel.INFO, "onMainWindowLoaded");
-            frame1.NavigationService.Navigate(new welcome_page());
+            mainFrame.NavigationService.Navigate(new welcome_page());
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace supervisionUI
             Logger.Log("Method:" + System.Reflection.MethodBase.GetCurrentMethod().Name, LogLevel.INFO, "buttonCloseClick");
             // Closing asks for confirmation only while SuperviseProgressPage is the current page.
             // From any other page the application exits at once with code 0.
-            if (frame1.NavigationService.Content.GetType() == typeof(SuperviseProgressPage))
+            if (mainFrame.NavigationService.Content.GetType() == typeof(SuperviseProgressPage))
             {
                 var str = Properties.Resources.appCloseWarning;
                 var result = MessageBox.Show(str, Properties.Resources.appTitle, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
