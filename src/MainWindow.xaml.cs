@@ -80,8 +80,7 @@ namespace supervisionUI
             // From any other page the application exits at once with code 0.
             if (mainFrame.NavigationService.Content.GetType() == typeof(SuperviseProgressPage))
             {
-                var str = Properties.Resources.appCloseWarning;
-                var result = MessageBox.Show(str, Properties.Resources.appTitle, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
+                var result = MessageBox.Show(Properties.Resources.appCloseWarning, Properties.Resources.appTitle, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
                 if (MessageBoxResult.OK == result)
                 {
                     Application.Current.Shutdown();

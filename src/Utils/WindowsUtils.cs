@@ -21,8 +21,7 @@ namespace supervisionUI.Utils
         {
             // Matches any running process whose name contains processName, so "abc" also matches
             // "xabcy". The comparison is case-sensitive.
-            var running = Process.GetProcesses().Any(p => p.ProcessName.Contains(processName));
-            return running;
+            return Process.GetProcesses().Any(p => p.ProcessName.Contains(processName));
         }
 
         /// <summary>
