@@ -121,8 +121,7 @@ namespace supervisionUI
             // processing.
             if (msg == SingleInstance.WM_SHOWFIRSTINSTANCE)
             {
-                var handle = new WindowInteropHelper(this).Handle;
-                WinApi.ShowToFront(handle);
+                WinApi.ShowToFront(new WindowInteropHelper(this).Handle);
             }
 
             return IntPtr.Zero;

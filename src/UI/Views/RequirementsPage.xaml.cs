@@ -62,13 +62,9 @@ namespace supervisionUI.UI.Views
                 // When neither is found, an installed but stopped service is started. If it is
                 // absent or fails to start, the install page is shown.
                 case AppleServiceInfo.NOT_FOUND:
-                    var exists = ITunesManager.IsAppleMobileDeviceServiceExists();
-
-                    if (exists)
+                    if (ITunesManager.IsAppleMobileDeviceServiceExists())
                     {
-                        var started = ITunesManager.StartMobileDeviceService();
-
-                        if (started)
+                        if (ITunesManager.StartMobileDeviceService())
                         {
                             page = new SelectDevicePage();
                         }
